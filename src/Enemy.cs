@@ -1,4 +1,4 @@
-using DxLibDotNet;
+using DxLibDLL;
 public partial class Enemy : Decision
 {
 		public int traptype;

@@ -1,4 +1,3 @@
-using PVector;
 
 public class MenuGroup
 {

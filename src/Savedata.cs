@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using PVector;
 
 /// <summary>
 /// Fixed 255-byte save image; each setting owns fixed offsets, so moving one breaks files already

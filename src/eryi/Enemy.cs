@@ -1,5 +1,3 @@
-namespace eryi
-{
     /// <summary>
     /// 敵スクリプト
     /// </summary>
@@ -6381,4 +6379,3 @@ namespace eryi
             }
         }
     }
-}

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DxLibDLL;
+using Xunit;
+
+/// <summary>
+/// Starts the game as Start.Main does, in a folder of its own, and steps MainFrame one frame at a
+/// time; keys are pressed through the stand-in's window.
+/// </summary>
+public class Play : IDisposable
+{
+	public MainFrame app;
+	public Summary s;
+	public Input input;
+	Form window;
+	string dir;
+	string old_dir;
+
+	public Play(byte[] save = null)
+	{
+		old_dir = Environment.CurrentDirectory;
+		dir = Folder(save);
+		DX.SetGraphMode(640, 480, 16);
+		DX.ChangeWindowMode(1);
+		Assert.Equal(0, DX.DxLib_Init());
+		DX.SetDrawScreen(DX.DX_SCREEN_BACK);
+		window = Application.OpenForms[Application.OpenForms.Count - 1];
+		app = new MainFrame();
+		s = Field<Summary>(app, "s");
+		input = Field<Input>(app, "input");
+		// What strun does before its loop.
+		s.an.init();
+		s.save.fileload();
+		s.an.movepoint = 1;
+	}
+	/// <summary>
+	/// A new working folder with the game's system/ files, made the current one.
+	/// </summary>
+	public static string Folder(byte[] save)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid());
+		Directory.CreateDirectory(Path.Combine(dir, "system"));
+		File.WriteAllBytes(Path.Combine(dir, "system/load2.dat"), new byte[0]);
+		if (save != null) File.WriteAllBytes(Path.Combine(dir, "system/savedata.dat"), save);
+		Environment.CurrentDirectory = dir;
+		return dir;
+	}
+	/// <summary>
+	/// A save file: byte 5 is the window setting, 40 the cleared stages, 41-44 the lives and
+	/// 46-52 the jewels; bindings are the defaults.
+	/// </summary>
+	public static byte[] Save(int window = 1, int clear_stage = 0, int life = 2, int jewels = 0)
+	{
+		byte[] b = new byte[255];
+		b[0] = 1; b[1] = 100; b[2] = 100; b[3] = 1; b[5] = (byte)window; b[36] = 1; b[37] = 1;
+		for (int i = 0; i < 4; i++) b[13 + i * 4] = (byte)(16 << i);
+		b[40] = (byte)clear_stage;
+		b[44] = (byte)life;
+		for (int i = 0; i < jewels; i++) b[46 + i] = 1;
+		return b;
+	}
+	public static T Field<T>(object o, string name)
+	{
+		return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+	}
+	public byte[] SaveFile()
+	{
+		return File.ReadAllBytes(Path.Combine(dir, "system/savedata.dat"));
+	}
+	public void Step(int frames = 1)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			Assert.Equal(0, DX.ProcessMessage());
+			app.run();
+			app.draw();
+		}
+	}
+	/// <summary>
+	/// Steps until the condition holds; fails after max frames.
+	/// </summary>
+	public void Until(Func<bool> done, int max = 3000)
+	{
+		for (int i = 0; !done(); i++)
+		{
+			Assert.True(i < max, "condition not reached in " + max + " frames");
+			Step();
+		}
+	}
+	void Key(string method, Keys key)
+	{
+		window.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { new KeyEventArgs(key) });
+	}
+	public void Down(Keys key) { Key("OnKeyDown", key); }
+	public void Up(Keys key) { Key("OnKeyUp", key); }
+	/// <summary>
+	/// Presses a key for two frames and releases it for two.
+	/// </summary>
+	public void Tap(Keys key)
+	{
+		Down(key);
+		Step(2);
+		Up(key);
+		Step(2);
+	}
+	public void Dispose()
+	{
+		DX.DxLib_End();
+		Application.DoEvents();
+		Environment.CurrentDirectory = old_dir;
+		Directory.Delete(dir, true);
+	}
+}
