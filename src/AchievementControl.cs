@@ -6,6 +6,12 @@ public class AchievementControl
 	Summary s;
 	Input input;
 	int[] memo = new int[33];
+	// Achievement numbers by name, read as s.ac.AID.AID_AN_009.
+	public AchievementNumbers AID = new AchievementNumbers();
+	public class AchievementNumbers
+	{
+		public int AID_AN_009 = 9;
+	}
 	
 	public void set(Misc m,MainCanvas g,ImageSave im,Input input,Summary s){
 		this.m=m;
