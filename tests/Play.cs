@@ -105,6 +105,36 @@ public class Play : IDisposable
 		Up(key);
 		Step(2);
 	}
+	/// <summary>
+	/// The open menu of the given type, or null.
+	/// </summary>
+	public Menu Menu(int type)
+	{
+		foreach (Menu me in s.meg.me)
+		{
+			if (me.on != 0 && me.type == type) return me;
+		}
+		return null;
+	}
+	/// <summary>
+	/// Waits for input, moves the menu's cursor down to the row and presses Accept.
+	/// </summary>
+	public void Choose(int type, int row)
+	{
+		Until(() => Menu(type) != null && input.input_wait <= 0);
+		while (Menu(type).cursor_select != row) Tap(Keys.Down);
+		Tap(Keys.Z);
+	}
+	/// <summary>
+	/// From start-up through the logos to the title menu.
+	/// </summary>
+	public void ToTitle()
+	{
+		Until(() => s.gametype == s.TITLEPUSH);
+		Step(10);
+		Tap(Keys.Z);
+		Until(() => Menu(s.meg.TITLEMENU) != null && input.input_wait <= 0);
+	}
 	public void Dispose()
 	{
 		DX.DxLib_End();

@@ -39,7 +39,7 @@ public class StartTests
 		Assert.Equal(640, shown.ClientSize.Width);
 		Assert.Equal(480, shown.ClientSize.Height);
 		Assert.NotEqual(FormBorderStyle.None, shown.FormBorderStyle);
-		Assert.Equal(0, Application.OpenForms.Count);
+		Assert.True(Application.OpenForms.Count == 0);
 		Directory.Delete(dir, true);
 	}
 }
