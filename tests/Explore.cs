@@ -10,22 +10,32 @@ public class Explore
 	[Fact]
 	public void Run()
 	{
-		o.WriteLine(typeof(MainFrame).Assembly.Location + " cwd " + Environment.CurrentDirectory);
-		using (Play p = new Play())
+				using (Play p = new Play(Play.Save(clear_stage: 0)))
 		{
-			var sw = System.Diagnostics.Stopwatch.StartNew();
-			p.Until(() => p.s.gametype == p.s.TITLEPUSH, 2000);
-			o.WriteLine("titlepush after ms " + sw.ElapsedMilliseconds);
-			p.Step(10);
-			p.Tap(Keys.Z);
-			p.Until(() => p.s.gametype == p.s.TITLE, 200);
-			p.Step(60);
-			p.Tap(Keys.Z);
-			p.Until(() => p.s.gametype == p.s.ACTION, 400);
-			o.WriteLine("stage " + p.s.stage + " pl " + p.s.pl.x + "," + p.s.pl.y);
-			p.Step(100);
+			var s = p.s;
+			p.ToTitle();
+			p.Choose(s.meg.TITLEMENU, 0);
+			p.Until(() => s.gametype == s.WORLDMAP || (s.gametype == s.ACTION && s.stage==96));
+			o.WriteLine("gt " + s.gametype + " stage " + s.stage);
+			// skip house
+			p.Until(() => s.stagestartwait <= 0);
 			p.Down(Keys.Right);
-			for (int i = 0; i < 60; i++) { p.Step(10); o.WriteLine(p.s.gametype + " st " + p.s.stage + " pl " + p.s.pl.x + "," + p.s.pl.y + " on " + p.s.pl.on); }
+			p.Until(() => s.gametype == s.WORLDMAP);
+			p.Up(Keys.Right);
+			p.Until(() => p.input.input_wait <= 0);
+			p.Step(30);
+			p.Tap(Keys.Z);
+			p.Until(() => s.gametype == s.ACTION && s.stagestartwait <= 0, 600);
+			o.WriteLine("stage " + s.stage + "," + s.floor + " pl " + s.pl.x + "," + s.pl.y + " cam " + s.cam.x + " life " + s.life);
+			p.Down(Keys.Right);
+			int z = -1;
+			p.Until(() => { for (int i = 0; i < s.eng.enemy_max; i++) if (s.eng.en[i].on != 0 && s.eng.en[i].type == s.eng.ZIEN) { z = i; return true; } return false; });
+			p.Until(() => s.eng.en[z].x - s.pl.x < 200);
+			p.Up(Keys.Right);
+			p.Until(() => s.eng.en[z].x - s.pl.x < 44);
+			o.WriteLine("jump pl " + s.pl.x + " ax " + s.pl.ax + " z " + s.eng.en[z].x + " w " + s.eng.en[z].w);
+			p.Down(Keys.X);
+			for (int f = 0; f < 80; f++) { p.Step(); if (f==8) p.Up(Keys.X); o.WriteLine(f + " pl " + s.pl.x + "," + s.pl.y + " on " + s.pl.on + " z " + s.eng.en[z].x + "," + s.eng.en[z].y + " on " + s.eng.en[z].on); if (s.eng.en[z].on==0||s.pl.on==0) break; }
 		}
 	}
 }

@@ -135,6 +135,44 @@ public class Play : IDisposable
 		Tap(Keys.Z);
 		Until(() => Menu(s.meg.TITLEMENU) != null && input.input_wait <= 0);
 	}
+	/// <summary>
+	/// Title, Start, then out of the heroine's house to the right, onto the world map.
+	/// </summary>
+	public void ToMap()
+	{
+		ToTitle();
+		Choose(s.meg.TITLEMENU, 0);
+		Until(() => s.gametype == s.ACTION && s.stagestartwait <= 0);
+		Down(Keys.Right);
+		Until(() => s.gametype == s.WORLDMAP);
+		Up(Keys.Right);
+	}
+	/// <summary>
+	/// On the world map, walks to the point and starts its stage, up to the end of the stage card's freeze.
+	/// </summary>
+	public void Enter(int point)
+	{
+		Func<bool> standing = () => s.gametype == s.WORLDMAP && input.input_wait <= 0 && s.an.free[2] < 0 && s.an.apppear_tm <= 0;
+		Until(standing, 1000);
+		while (s.an.movepoint != point)
+		{
+			Tap(s.an.movepoint < point ? Keys.Right : Keys.Left);
+			Until(standing);
+		}
+		Tap(Keys.Z);
+		Until(() => s.gametype == s.ACTION && s.stagestartwait <= 0 && input.input_wait <= 0, 600);
+	}
+	/// <summary>
+	/// The first object of the type that is on, or -1.
+	/// </summary>
+	public int Find(int type)
+	{
+		for (int i = 0; i < s.eng.enemy_max; i++)
+		{
+			if (s.eng.en[i].on != 0 && s.eng.en[i].type == type) return i;
+		}
+		return -1;
+	}
 	public void Dispose()
 	{
 		DX.DxLib_End();
