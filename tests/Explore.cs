@@ -10,32 +10,28 @@ public class Explore
 	[Fact]
 	public void Run()
 	{
-				using (Play p = new Play(Play.Save(clear_stage: 0)))
+		using (Play p = new Play(Play.Save(clear_stage: 8)))
 		{
 			var s = p.s;
-			p.ToTitle();
-			p.Choose(s.meg.TITLEMENU, 0);
-			p.Until(() => s.gametype == s.WORLDMAP || (s.gametype == s.ACTION && s.stage==96));
-			o.WriteLine("gt " + s.gametype + " stage " + s.stage);
-			// skip house
-			p.Until(() => s.stagestartwait <= 0);
-			p.Down(Keys.Right);
-			p.Until(() => s.gametype == s.WORLDMAP);
-			p.Up(Keys.Right);
-			p.Until(() => p.input.input_wait <= 0);
-			p.Step(30);
+			p.ToMap();
+			p.Enter(9);
+			o.WriteLine("stage " + s.stage + "," + s.floor + " pl " + s.pl.x + "," + s.pl.y + " boss " + p.Find(s.eng.BOSS3));
+			for (int f = 0; f < 2000 && s.gametype != s.BATTLE; f++)
+			{
+				if (s.hint_wait >= 0 && 10000 - s.hint_wait >= 24) { o.WriteLine(f + " hint " + s.hint_type); p.Tap(Keys.Z); }
+				p.Step();
+				int b = p.Find(s.eng.BOSS3);
+				if (f % 50 == 0) o.WriteLine(f + " gt " + s.gametype + " pl " + s.pl.x + "," + s.pl.y + " on " + s.pl.on + " boss " + (b >= 0 ? s.eng.en[b].x + "," + s.eng.en[b].y : "-") + " auto " + s.pl.autoplay);
+			}
+			o.WriteLine("gt " + s.gametype);
+			p.Until(() => s.an.chara_select == 0 && p.input.input_wait <= 0);
+			foreach (Keys k in new[] { Keys.Up, Keys.Up, Keys.Down, Keys.Down, Keys.Left, Keys.Left, Keys.Right, Keys.Right, Keys.C }) p.Tap(k);
+			o.WriteLine("free4 " + s.meg.me[0].free[4] + " cursor " + s.meg.me[0].cursor_select);
 			p.Tap(Keys.Z);
-			p.Until(() => s.gametype == s.ACTION && s.stagestartwait <= 0, 600);
-			o.WriteLine("stage " + s.stage + "," + s.floor + " pl " + s.pl.x + "," + s.pl.y + " cam " + s.cam.x + " life " + s.life);
-			p.Down(Keys.Right);
-			int z = -1;
-			p.Until(() => { for (int i = 0; i < s.eng.enemy_max; i++) if (s.eng.en[i].on != 0 && s.eng.en[i].type == s.eng.ZIEN) { z = i; return true; } return false; });
-			p.Until(() => s.eng.en[z].x - s.pl.x < 200);
-			p.Up(Keys.Right);
-			p.Until(() => s.eng.en[z].x - s.pl.x < 44);
-			o.WriteLine("jump pl " + s.pl.x + " ax " + s.pl.ax + " z " + s.eng.en[z].x + " w " + s.eng.en[z].w);
-			p.Down(Keys.X);
-			for (int f = 0; f < 80; f++) { p.Step(); if (f==8) p.Up(Keys.X); o.WriteLine(f + " pl " + s.pl.x + "," + s.pl.y + " on " + s.pl.on + " z " + s.eng.en[z].x + "," + s.eng.en[z].y + " on " + s.eng.en[z].on); if (s.eng.en[z].on==0||s.pl.on==0) break; }
+			o.WriteLine("sel " + s.an.chara_select);
+			p.Tap(Keys.Z); p.Tap(Keys.Z);
+			for (int f = 0; f < 1500 && s.gametype == s.BATTLE; f++) { p.Step(); if (f % 50 == 0) o.WriteLine(f + " hp " + string.Join(",", s.an.bchara_hp) + " bs " + s.an.battlestart + " turn " + s.an.bchara_turn_num); }
+			o.WriteLine("gt " + s.gametype + " clear " + s.clear_stage);
 		}
 	}
 }

@@ -163,6 +163,27 @@ public class Play : IDisposable
 		Until(() => s.gametype == s.ACTION && s.stagestartwait <= 0 && input.input_wait <= 0, 600);
 	}
 	/// <summary>
+	/// Steps until the condition holds, pressing Accept to close each hint panel on the way.
+	/// </summary>
+	public void Through(Func<bool> done, int max = 3000)
+	{
+		Until(() =>
+		{
+			if (s.hint_wait >= 0 && 10000 - s.hint_wait == 24) Tap(Keys.Z);
+			return done();
+		}, max);
+	}
+	/// <summary>
+	/// From start-up to the command battle of stage 11 (map point 9), ready for the first choice.
+	/// </summary>
+	public void ToBattle()
+	{
+		ToMap();
+		Enter(9);
+		Through(() => s.gametype == s.BATTLE, 2000);
+		Until(() => s.an.chara_select == 0 && input.input_wait <= 0);
+	}
+	/// <summary>
 	/// The first object of the type that is on, or -1.
 	/// </summary>
 	public int Find(int type)
