@@ -184,6 +184,48 @@ public class Play : IDisposable
 		Until(() => s.an.chara_select == 0 && input.input_wait <= 0);
 	}
 	/// <summary>
+	/// Holds Right until the heroine reaches x, jumping over each ZIEN ahead of her.
+	/// </summary>
+	public void Walk(float to, int max = 1500)
+	{
+		Down(Keys.Right);
+		Until(() =>
+		{
+			int z = Find(s.eng.ZIEN);
+			if (z >= 0 && s.eng.en[z].x - s.pl.x > 0 && s.eng.en[z].x - s.pl.x < 180 && s.pl.earthflag == 1) Jump();
+			return s.pl.x >= to;
+		}, max);
+		Up(Keys.Right);
+	}
+	/// <summary>
+	/// A full jump: Cancel/Jump held for 8 frames.
+	/// </summary>
+	public void Jump()
+	{
+		Down(Keys.X);
+		Step(8);
+		Up(Keys.X);
+	}
+	/// <summary>
+	/// From standing, a full jump steered to land at x.
+	/// </summary>
+	public void JumpOnto(float x)
+	{
+		Until(() => s.pl.ax == 0);
+		Down(Keys.X);
+		for (int f = 0; f == 0 || s.pl.earthflag == 0; f++)
+		{
+			Assert.True(f < 120);
+			Step();
+			if (f == 8) Up(Keys.X);
+			bool right = f >= 10 && s.pl.x < x - 10, brake = s.pl.x >= x - 10 && s.pl.ax > 0;
+			if (right) Down(Keys.Right); else Up(Keys.Right);
+			if (brake) Down(Keys.Left); else Up(Keys.Left);
+		}
+		Up(Keys.Right);
+		Up(Keys.Left);
+	}
+	/// <summary>
 	/// The first object of the type that is on, or -1.
 	/// </summary>
 	public int Find(int type)
