@@ -27,6 +27,8 @@ public class Play : IDisposable
 		Assert.Equal(0, DX.DxLib_Init());
 		DX.SetDrawScreen(DX.DX_SCREEN_BACK);
 		window = Application.OpenForms[Application.OpenForms.Count - 1];
+		// Frames are still drawn, but a hidden window is not shown them, which saves the X server's time.
+		window.Hide();
 		app = new MainFrame();
 		s = Field<Summary>(app, "s");
 		input = Field<Input>(app, "input");

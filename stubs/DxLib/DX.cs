@@ -151,7 +151,7 @@ namespace DxLibDLL
 			if(window == null) return -1;
 			fg.DrawImageUnscaled(back, 0, 0);
 			bg.Clear(Color.Black);
-			if(!window.closed){
+			if(!window.closed && window.Visible){
 				using(Graphics wg = window.CreateGraphics()) Present(wg);
 			}
 			return 0;
