@@ -391,7 +391,7 @@ public class JobTests
 			p.Step(70);
 			int bgm = s.so.bgm_box[0];
 			Assert.Equal(1, DX.CheckSoundMem(bgm));
-			Assert.True(Sound(bgm, "loop"));
+			Assert.True((bool)Sound(bgm, "loop"));
 			Assert.Equal(255, (int)Sound(bgm, "volume"));
 			p.Tap(Keys.Z);
 			p.Choose(s.meg.TITLEMENU, 2);
@@ -402,14 +402,14 @@ public class JobTests
 			s.so.se_play(0);
 			p.Step();
 			Assert.Equal(1, DX.CheckSoundMem(s.so.se_box[0]));
-			Assert.False(Sound(s.so.se_box[0], "loop"));
+			Assert.False((bool)Sound(s.so.se_box[0], "loop"));
 		}
 	}
 
 	/// <summary>
 	/// A field of the stand-in's state for a sound handle.
 	/// </summary>
-	static dynamic Sound(int handle, string field)
+	static object Sound(int handle, string field)
 	{
 		FieldInfo list = typeof(DX).GetField("sounds", BindingFlags.NonPublic | BindingFlags.Static);
 		object sound = ((IList)list.GetValue(null))[handle];
