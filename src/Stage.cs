@@ -23,14 +23,13 @@ public class Stage
 	}
 	public void run(){
 		tm++;
-		// New flakes fall from above the screen, new bubbles rise from below it.
-		if(tm%10==0){
-			if(s.stage==5){
-				s.efg.efc(0,0,s.efg.SNOW,0);
-			}
-			if(swimming()){
-				s.efg.efc(0,0,s.efg.BABBLE,0);
-			}
+		// New flakes fall from above the screen, new bubbles rise from below it. A bubble lives
+		// about 2300 frames, so one every 30 keeps some 80 of them within the 192 effects.
+		if(s.stage==5 && tm%10==0){
+			s.efg.efc(0,0,s.efg.SNOW,0);
+		}
+		if(swimming() && tm%30==0){
+			s.efg.efc(0,0,s.efg.BABBLE,0);
 		}
 	}
 	bool swimming(){
@@ -157,7 +156,13 @@ public class Stage
 		s.cam.y2=0;
 		s.cam.inversion=1;
 
-		// Weather spread over the screen; run() keeps it coming.
+		// Weather spread over the screen; run() keeps it coming. What a restart leaves of the
+		// last weather goes first, so the effects do not pile up.
+		for(int i=0;i<s.efg.effect_max;i++){
+			if(s.efg.ef[i].on!=0 && (s.efg.ef[i].type==s.efg.SNOW || s.efg.ef[i].type==s.efg.BABBLE)){
+				s.efg.ef[i].destroy();
+			}
+		}
 		for(int i=0;i<30;i++){
 			int x=(int)s.cam.x-320+m.rand(640);
 			int y=m.rand(480);

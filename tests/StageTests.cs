@@ -100,4 +100,27 @@ public class StageTests
 			Assert.Equal(3, s.clear_stage);
 		}
 	}
+
+	// Each restart of the swimming floor 3-0 starts its bubbles afresh, so deaths do not fill the effect pool.
+	[Fact]
+	public void RestartsKeepWeatherWithinEffects()
+	{
+		using (Play p = new Play(Play.Save(clear_stage: 3)))
+		{
+			Summary s = p.s;
+			p.ToMap();
+			p.Enter(4);
+			Assert.Equal(s.pl.SWIMMING, s.pl.type);
+			for (int death = 0; death < 6; death++)
+			{
+				p.Down(Keys.Right);
+				p.Until(() => s.pl.on == 0, 1500);
+				p.Up(Keys.Right);
+				p.Until(() => s.pl.on == 1 && s.stagestartwait > 0, 400);
+			}
+			int bubbles = 0;
+			for (int i = 0; i < s.efg.effect_max; i++) if (s.efg.ef[i].on != 0 && s.efg.ef[i].type == s.efg.BABBLE) bubbles++;
+			Assert.InRange(bubbles, 30, 60);
+		}
+	}
 }
