@@ -4,7 +4,8 @@ using Xunit;
 
 public class StageTests
 {
-	// J9: the vase (Down on a WARPBOX) of 1-0 leads to 1-1, whose goal flag raises the record and saves it.
+	// J9: 1-0's save flag and jewel are taken on the way; its vase (Down on a WARPBOX) leads to 1-1, whose
+	// goal flag raises the record and saves it with the jewel.
 	[Fact]
 	public void VaseThenGoalRaisesRecord()
 	{
@@ -14,6 +15,8 @@ public class StageTests
 			p.ToMap();
 			p.Enter(1);
 			p.Walk(1700);
+			Assert.Equal(1, s.save_flag);
+			Assert.Equal(1, s.jewel[0]);
 			p.JumpOnto(1800);
 			Assert.True(s.pl.y < 340);
 			p.Tap(Keys.Down);
@@ -25,6 +28,7 @@ public class StageTests
 			p.Until(() => s.gametype == s.WORLDMAP, 1000);
 			Assert.Equal(1, s.clear_stage);
 			Assert.Equal(1, p.SaveFile()[40]);
+			Assert.Equal(1, p.SaveFile()[46]);
 		}
 	}
 
