@@ -123,7 +123,7 @@ public class JobTests
 		{
 			Summary s = p.s;
 			p.ToMap();
-			p.Until(() => s.an.free[2] < 0 && s.an.apppear_tm <= 0 && p.input.input_wait <= 0);
+			p.Until(p.Standing);
 			Assert.Equal(2, s.an.movepoint);
 			p.Tap(Keys.Right);
 			p.Step(60);

@@ -150,16 +150,22 @@ public class Play : IDisposable
 		Up(Keys.Right);
 	}
 	/// <summary>
+	/// On the world map, standing on a point and taking input.
+	/// </summary>
+	public bool Standing()
+	{
+		return s.gametype == s.WORLDMAP && input.input_wait <= 0 && s.an.free[2] < 0 && s.an.apppear_tm <= 0;
+	}
+	/// <summary>
 	/// On the world map, walks to the point and starts its stage, up to the end of the stage card's freeze.
 	/// </summary>
 	public void Enter(int point)
 	{
-		Func<bool> standing = () => s.gametype == s.WORLDMAP && input.input_wait <= 0 && s.an.free[2] < 0 && s.an.apppear_tm <= 0;
-		Until(standing, 1000);
+		Until(Standing, 1000);
 		while (s.an.movepoint != point)
 		{
 			Tap(s.an.movepoint < point ? Keys.Right : Keys.Left);
-			Until(standing);
+			Until(Standing);
 		}
 		Tap(Keys.Z);
 		Until(() => s.gametype == s.ACTION && s.stagestartwait <= 0 && input.input_wait <= 0, 600);
