@@ -57,10 +57,10 @@ public class Savedata
 	
 	public void fileload()
 	{	
-		// A missing or unreadable file is replaced by a fresh save of the current settings, which
-		// are then read back.
+		// A missing, unreadable or short file is replaced by a fresh save of the current settings,
+		// which are then read back.
 		try {
-			savedata_box = File.ReadAllBytes("system/savedata.dat");
+			Array.Copy(File.ReadAllBytes("system/savedata.dat"), savedata_box, savedata_max);
 		}catch{
 			filesave();
 		}
@@ -68,12 +68,13 @@ public class Savedata
 	}
 	
 	/// <summary>
-	/// Only refreshes the byte image; settings are not applied and read failures are ignored.
+	/// Only refreshes the byte image; settings are not applied, and read failures and short files
+	/// are ignored.
 	/// </summary>
 	public void quickload()
 	{
 		try {
-			savedata_box = File.ReadAllBytes("system/savedata.dat");
+			Array.Copy(File.ReadAllBytes("system/savedata.dat"), savedata_box, savedata_max);
 		}catch{
 		}
 	}
