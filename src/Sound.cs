@@ -488,6 +488,7 @@ public class Sound
 		if(bgm_box[slot] >= 0)
 		{
 			DxLibDLL.DX.DeleteSoundMem(bgm_box[slot]);
+			bgm_box[slot] = -1;
 		}
 		
 		if(bgm_name[num][0].Length >= 1 && bgm_name[num][1].Length >= 1)
@@ -544,6 +545,7 @@ public class Sound
 		if(bgm_box[slot] >= 0)
 		{
 			DxLibDLL.DX.DeleteSoundMem(bgm_box[slot]);
+			bgm_box[slot] = -1;
 			s.so.load_num[slot]=-1;
 		}
 	}
@@ -616,11 +618,11 @@ public class Sound
 			{
 				bgm_ch_vol_per--;
 			}
+			// A fade-in ends at full and the music plays on.
 			if(bgm_ch_vol_per > bgm_ch_vol_per_max)
 			{
 				bgm_ch_vol_per = bgm_ch_vol_per_max;
 				bgm_ch_vol = 0;
-				bgm_stop();
 			}
 			// A fade-out ends one step after reaching 0, that is tm+1 calls after it began, and
 			// then all slots stop.
@@ -631,8 +633,8 @@ public class Sound
 				bgm_stop();
 			}
 			// For example, per 30 of max 60 with bgm_vol 80 gives 100*30*80/100/60 = 40 percent.
-			// When a fade ends, bgm_stop() has already reset per and max to 100, so this restores
-			// the slot to the plain setting.
+			// When a fade-out ends, bgm_stop() has already reset per and max to 100, and a fade-in
+			// ends with per at max, so either way this restores the slot to the plain setting.
 			change_vol_so(bgm_box[bgm_ch_vol_slot],100*bgm_ch_vol_per*s.bgm_vol/100/bgm_ch_vol_per_max);
 		}
 	}
