@@ -329,7 +329,7 @@ public class MainFrame
 					}
 				}
 				for(int i=0;i<s.eg.block_max;i++){
-					if(s.eg.bl[i].on!=0 && s.eg.ea[i].layer==layer){
+					if(s.eg.bl[i].on!=0 && s.eg.bl[i].layer==layer){
 						s.eg.bl[i].draw();
 					}
 				}

@@ -1150,9 +1150,9 @@ public class Another{
 					}
 				}
 				// A move is allowed only to a defined point within cleared stage+1, and only from
-				// points 0..14, so index movepoint+go_flag stays within 0..15.
+				// points 0..14 and never below point 0, so index movepoint+go_flag stays within 0..15.
 				if(go_flag!=0
-					&& movepoint>=0 && movepoint<15
+					&& movepoint>=0 && movepoint+go_flag>=0 && movepoint<15
 					&& s.clear_stage+1>=movepoint+go_flag
 					&& worldmovepoint[movepoint+go_flag][0]!=0){
 					
@@ -1336,16 +1336,16 @@ public class Another{
 				}
 			}
 			
-			// The first skip press jumps to 3900 and fades the music. A second press at 3900 goes
-			// to 3999, which reaches the 4000 exit on the next frame.
+			// The first skip press jumps to 3900 on the next frame, which fades the music. A second
+			// press at 3900 goes to 3999, which reaches the 4000 exit on the next frame.
 			if(tm<3900){
  				if(input.rinput(0,5)!=0 || input.rinput(0,7)!=0){
- 					tm=3900;
+ 					tm=3899;
  				}
 			}
 			if(tm == 3900){
 				s.so.bgm_chvol(-1,0,100);
- 				if(input.rinput(0,5)!=0 || input.rinput(0,7)!=0){
+ 				if(input.rinput(1,5)!=0 || input.rinput(1,7)!=0){
  					tm=3999;
  				}
 			}
@@ -1686,8 +1686,7 @@ public class Another{
 				}
 
 				for(int num=0;num<=s.eg.block_max-1;num++){
-					// Blocks are filtered by the layer of the earth entry with the same index.
-					if(s.eg.bl[num].on!=0 && s.eg.ea[num].layer==layer){
+					if(s.eg.bl[num].on!=0 && s.eg.bl[num].layer==layer){
 						s.eg.bl[num].draw();
 					}
 				}
