@@ -524,10 +524,10 @@ public partial class Enemy : Decision
             {
                 i_y = i_y + 8;
             }
-            if (inversion == -1)
+            if (inversion != -1)
             {
-                // Mirrors the frozen enemy when it faces -1. The mushroom undoes the turn first,
-                // so it is never mirrored.
+                // Mirrors the frozen enemy unless it faces -1, as the shared draw does. The
+                // mushroom undoes the turn first, so it is never mirrored.
                 g.turn();
             }
             if (type2 == s.eng.ZIEN)

@@ -863,9 +863,11 @@ public class ImageSave
 		for(i=0;i<1;i++){
 			for(j=0;j<NUMBER_1;j++){
 				for(k=0;k<NUMBER_2;k++){
-					// Unused entries are 0, not -1, so delete_graph is also called for them.
+					// Unused entries are 0, not -1, so delete_graph is also called for them; a
+					// freed entry becomes -1, so it is not freed again.
 					if((shortimg[i][j][k])!=(-1)){
 						g.delete_graph(shortimg[i][j][k]);
+						shortimg[i][j][k]=-1;
 					}
 				}
 			}

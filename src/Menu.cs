@@ -676,11 +676,11 @@ public class Menu : SuperMove
                     // medir is the left or right step, -1 or +1. A hold repeats once it reaches 5
                     // through one path and 16 through the other. Key 0 gives +1 and key 2 gives
                     // -1.
-                    wt=5;
-                    pu=2;
                     int right;
                     for ( right=-1; right <= 1; right+=2 )
                     {
+                        wt=5;
+                        pu=2;
                         int keyx= 0;
                         if ( right == -1 ) { keyx=2; }
 
@@ -694,8 +694,6 @@ public class Menu : SuperMove
                             if ( keyx == 0 ) { medir=1; }
                             if ( keyx == 2 ) { medir=-1; }
                         }
-                        // Setting wt and pu here also changes the values used by the next loop
-                        // pass, so the second direction is tested against 16 instead of 5.
                         wt=16;
                         pu=4;
                         if ( input.rinput(2,keyx) >= wt )

@@ -1516,13 +1516,13 @@ public class Player : Decision
                     int check3 = -12;
                     // A negative margin shrinks the hitbox by 8 px per side for hazards; blockflag
                     // 3 uses the exact box.
+                    if (s.eng.en[i].blockflag == 3)
+                    {
+                        check = 0;
+                        check3 = 0;
+                    }
                     if (x1 + w1 / 2 >= x2 - w2 / 2 - check && x1 - w1 / 2 <= x2 + w2 / 2 + check)
                     {
-                        if (s.eng.en[i].blockflag == 3)
-                        {
-                            check = 0;
-                            check3 = 0;
-                        }
                         // Enemy shots only hurt once free[5] is above 254.
                         if (y1 + h1 / 2 >= y2 - h2 / 2 - check3 && y1 - h1 / 2 <= y2 + h2 / 2 + check3 && s.eng.en[i].norangwait <= 0 && (s.eng.en[i].type != s.eng.ENEMYSHOT || s.eng.en[i].free[5] > 254))
                         {
