@@ -35,6 +35,24 @@ public class JobTests
 		}
 	}
 
+	// J2: a save file cut short, as by an interrupted write, is read as a missing one: start-up finds
+	// no window setting, and the game writes a fresh save with defaults.
+	[Fact]
+	public void EmptySaveIsReplaced()
+	{
+		using (Play p = new Play(new byte[0]))
+		{
+			byte[] save = p.SaveFile();
+			Assert.Equal(255, save.Length);
+			Assert.Equal(100, save[1]);
+			Assert.Equal(16, save[13]);
+			File.WriteAllBytes("system/savedata.dat", new byte[0]);
+			Savedata start = new Savedata();
+			start.quickload();
+			Assert.Equal(0, start.savedata_box[5]);
+		}
+	}
+
 	// J3: the title menu's four rows; Up and Down wrap, Cancel goes to Quit.
 	[Fact]
 	public void TitleMenuWraps()
@@ -392,6 +410,10 @@ public class JobTests
 			int bgm = s.so.bgm_box[0];
 			Assert.Equal(1, DX.CheckSoundMem(bgm));
 			Assert.True((bool)Sound(bgm, "loop"));
+			Assert.Equal(255, (int)Sound(bgm, "volume"));
+			s.so.bgm_chvol(1, 0, 10);
+			p.Step(12);
+			Assert.Equal(1, DX.CheckSoundMem(bgm));
 			Assert.Equal(255, (int)Sound(bgm, "volume"));
 			p.Tap(Keys.Z);
 			p.Choose(s.meg.TITLEMENU, 2);
