@@ -3,7 +3,7 @@ using Xunit;
 
 public class BattleTests
 {
-	// J13 secret: Up Up Down Down Left Left Right Right Pick Up, then Accept on Attack, makes the heroine's attack 9999; the win clears the stage.
+	// The secret input Up Up Down Down Left Left Right Right Pick Up, then Accept on Attack, makes the heroine's attack 9999; the win clears the stage.
 	[Fact]
 	public void SecretInputGives9999AndWinClears()
 	{
@@ -25,7 +25,7 @@ public class BattleTests
 		}
 	}
 
-	// J13: Cancel steps back to the previous member; a loss costs a life and restarts the battle.
+	// Cancel steps back to the previous member; a loss costs a life and restarts the battle.
 	[Fact]
 	public void CancelStepsBackAndLossRestarts()
 	{

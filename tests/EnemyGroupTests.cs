@@ -3,7 +3,7 @@ using Xunit;
 
 public class EnemyGroupTests
 {
-	// J9: the appear point on stage 1 spawns its ZIEN when the camera reaches it, and a stomp removes it.
+	// The appear point on stage 1 spawns its ZIEN when the camera reaches it, and a stomp removes it.
 	[Fact]
 	public void AppearPointSpawnsAndStompRemoves()
 	{
@@ -28,7 +28,7 @@ public class EnemyGroupTests
 		}
 	}
 
-	// J7: the house's exit, a trap made by tc, fires when the heroine walks into it and leads to the world map.
+	// The house's exit, a trap made by tc, fires when the heroine walks into it and leads to the world map.
 	[Fact]
 	public void HouseExitTrapLeadsToMap()
 	{

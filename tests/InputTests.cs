@@ -3,7 +3,7 @@ using Xunit;
 
 public class InputTests
 {
-	// J5: Key Config binds the next pad button pressed to Cancel/Jump, and play uses it.
+	// Key Config binds the next pad button pressed to Cancel/Jump, and play uses it.
 	[Fact]
 	public void BoundPadButtonJumpsInPlay()
 	{

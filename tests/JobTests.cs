@@ -9,7 +9,7 @@ using Xunit;
 
 public class JobTests
 {
-	// J2: "Now Loading..." holds at least a second, a missing save is created with defaults, then the
+	// "Now Loading..." holds at least a second, a missing save is created with defaults, then the
 	// logos lead to PUSH ANY KEY over the title demo, where the heroine walks by herself.
 	[Fact]
 	public void LoadingLogosAndTitleDemo()
@@ -35,7 +35,7 @@ public class JobTests
 		}
 	}
 
-	// J2: a save file cut short, as by an interrupted write, is read as a missing one: start-up finds
+	// A save file cut short, as by an interrupted write, is read as a missing one: start-up finds
 	// no window setting, and the game writes a fresh save with defaults.
 	[Fact]
 	public void EmptySaveIsReplaced()
@@ -53,7 +53,7 @@ public class JobTests
 		}
 	}
 
-	// J3: the title menu's four rows; Up and Down wrap, Cancel goes to Quit.
+	// The title menu's four rows; Up and Down wrap, Cancel goes to Quit.
 	[Fact]
 	public void TitleMenuWraps()
 	{
@@ -73,7 +73,7 @@ public class JobTests
 		}
 	}
 
-	// J4: Options change with Left/Right and "Return to Title Screen" writes them to the save file.
+	// Options change with Left/Right and "Return to Title Screen" writes them to the save file.
 	[Fact]
 	public void OptionsAreSaved()
 	{
@@ -103,7 +103,7 @@ public class JobTests
 		}
 	}
 
-	// J6: Cancel Erase keeps the progress; Erase Data resets progress, settings and bindings and saves.
+	// Cancel Erase keeps the progress; Erase Data resets progress, settings and bindings and saves.
 	[Fact]
 	public void EraseDataResetsAndSaves()
 	{
@@ -133,7 +133,7 @@ public class JobTests
 		}
 	}
 
-	// J8: Left/Right walk between the opened points only; Accept starts the point's stage.
+	// Left/Right walk between the opened points only; Accept starts the point's stage.
 	[Fact]
 	public void WorldMapWalksOpenedPoints()
 	{
@@ -152,7 +152,7 @@ public class JobTests
 		}
 	}
 
-	// J10: Start pauses play; Start resumes; Give up costs a life and restarts; Return goes to the title.
+	// Start pauses play; Start resumes; Give up costs a life and restarts; Return goes to the title.
 	[Fact]
 	public void PauseMenu()
 	{
@@ -184,7 +184,7 @@ public class JobTests
 		}
 	}
 
-	// J11: a hint block hit from below opens the panel; play is frozen until a key closes it.
+	// A hint block hit from below opens the panel; play is frozen until a key closes it.
 	[Fact]
 	public void HintBlockFreezesPlay()
 	{
@@ -211,7 +211,7 @@ public class JobTests
 		}
 	}
 
-	// J12: the stage 8 boss talk leads to the flying race on 8-1, cleared at its goal flag.
+	// The stage 8 boss talk leads to the flying race on 8-1, cleared at its goal flag.
 	[Fact]
 	public void Stage8TalkThenFlyingRace()
 	{
@@ -237,7 +237,7 @@ public class JobTests
 		}
 	}
 
-	// J12, J14: the stage 10 boss leads to the shooting fight on 10-1, the melon and the UFO, then the
+	// The stage 10 boss leads to the shooting fight on 10-1, the melon and the UFO, then the
 	// staff roll (Cancel skips), the clear logo and the logos; the game is recorded as cleared.
 	// The heroine is made invincible through the game's own flag, so the test follows the shots.
 	[Fact]
@@ -289,7 +289,7 @@ public class JobTests
 		p.Until(() => p.s.gametype == p.s.ACTION && p.s.stagestartwait <= 0 && p.input.input_wait <= 0);
 	}
 
-	// J16: EX Start gives hard mode with 30 lives and no saves; returning to the title leaves it.
+	// EX Start gives hard mode with 30 lives and no saves; returning to the title leaves it.
 	[Fact]
 	public void ExStartHardModeWithoutSaves()
 	{
@@ -317,7 +317,7 @@ public class JobTests
 		}
 	}
 
-	// J15: in hard mode, lives below 0 give GAME OVER, then the logos and the title; nothing is saved.
+	// In hard mode, lives below 0 give GAME OVER, then the logos and the title; nothing is saved.
 	[Fact]
 	public void HardModeGameOver()
 	{
@@ -340,7 +340,7 @@ public class JobTests
 		}
 	}
 
-	// J17: the title code Up Up Down Down Left Left Right Right Pick Up, then Start, plays Stage 0,
+	// The title code Up Up Down Down Left Left Right Right Pick Up, then Start, plays Stage 0,
 	// whose goal returns to the title.
 	[Fact]
 	public void SecretStageZero()
@@ -361,7 +361,7 @@ public class JobTests
 		}
 	}
 
-	// J18: what the save holds (settings, bindings, record, negative lives, jewels) is what the game
+	// What the save holds (settings, bindings, record, negative lives, jewels) is what the game
 	// loads, and is written back unchanged.
 	[Fact]
 	public void SaveLoadRoundTrip()
@@ -390,7 +390,7 @@ public class JobTests
 		}
 	}
 
-	// J19: music is loaded, looped and set to the BGM volume, effects are played, through the library;
+	// Music is loaded, looped and set to the BGM volume, effects are played, through the library;
 	// a missing file gives handle -1.
 	[Fact]
 	public void MusicAndEffects()

@@ -4,7 +4,7 @@ using Xunit;
 
 public class StageTests
 {
-	// J9: 1-0's save flag and jewel are taken on the way; its vase (Down on a WARPBOX) leads to 1-1, whose
+	// 1-0's save flag and jewel are taken on the way; its vase (Down on a WARPBOX) leads to 1-1, whose
 	// goal flag raises the record and saves it with the jewel.
 	[Fact]
 	public void VaseThenGoalRaisesRecord()
@@ -32,7 +32,7 @@ public class StageTests
 		}
 	}
 
-	// J9: after the save flag, a death costs a life, saves it, and restarts the floor at the flag.
+	// After the save flag, a death costs a life, saves it, and restarts the floor at the flag.
 	[Fact]
 	public void DeathRestartsAtSaveFlag()
 	{
@@ -53,7 +53,7 @@ public class StageTests
 		}
 	}
 
-	// J12: the stage 9 boss falls to three thrown iron balls and the stage clears. The heroine is made
+	// The stage 9 boss falls to three thrown iron balls and the stage clears. The heroine is made
 	// invincible through the game's own flag, so the test follows the balls rather than the dodging.
 	[Fact]
 	public void Stage9BossFallsToIronBalls()

@@ -6,7 +6,7 @@ using Xunit;
 
 public class StartTests
 {
-	// J1: a saved window setting of 1 skips the dialog, opens a 640x480 window, and Esc ends the program.
+	// A saved window setting of 1 skips the dialog, opens a 640x480 window, and Esc ends the program.
 	[Fact]
 	public void SavedWindowSettingOpensWindowAndEscEnds()
 	{
