@@ -87,10 +87,10 @@ public class Another{
 		reset();
 		if(s.gametype==s.BATTLE){
 			battle_reset();
-			bchara_name[0]=s.stringlist.str(((int)(0)));
-			bchara_name[1]=s.stringlist.str(((int)(1)));
-			bchara_name[2]=s.stringlist.str(((int)(2)));
-			bchara_name[3]=s.stringlist.str(((int)(3)));
+			bchara_name[0]=s.stringlist.str(0);
+			bchara_name[1]=s.stringlist.str(1);
+			bchara_name[2]=s.stringlist.str(2);
+			bchara_name[3]=s.stringlist.str(3);
 			bchara_act[0]=2;
 			bchara_act[1]=3;
 			bchara_act[2]=6;
@@ -201,7 +201,7 @@ public class Another{
 		s.meg.init();
 		s.meg.mec(260,360,s.meg.BATTLEMENU,0);
 		s.efg.efc(0,0,s.efg.FADE_IN,72);
-		battle_mes((s.stringlist.str(((int)(4)))),240);
+		battle_mes(s.stringlist.str(4),240);
 		input.wait(60);
 	}
 
@@ -256,7 +256,7 @@ public class Another{
 						break;
 					}
 					case 40:{
-						battle_mes((bchara_name[0]+s.stringlist.str(((int)(5)))),60*6);
+						battle_mes(bchara_name[0]+s.stringlist.str(5),60*6);
 						s.life=s.life-1;
 						s.so.se_play(4);
 						break;
@@ -273,7 +273,7 @@ public class Another{
 					case 80:{
 						float x=s.efg.ef[bchara_num_memo[3]].x;
 						float y=s.efg.ef[bchara_num_memo[3]].y;
-						s.efg.efc(((int)(x)),((int)(y)),s.efg.BOSSEXPLODE,0);
+						s.efg.efc((int)x,(int)y,s.efg.BOSSEXPLODE,0);
 						break;
 					}
 					// The boss sprite is destroyed 145 frames after the explosion starts, so the
@@ -291,14 +291,14 @@ public class Another{
 					case 300:{
 						s.so.bgm_stop();
 						s.so.se_play(5);
-						battle_mes((s.stringlist.str(((int)(6)))),60*6);
+						battle_mes(s.stringlist.str(6),60*6);
 						break;
 					}
 					case 300+170:{
 						s.efg.ef[bchara_num_memo[0]].type2=99;
-						string str=s.stringlist.str(((int)(7)));
+						string str=s.stringlist.str(7);
 						if(s.hardmode==1){
-							str=s.stringlist.str(((int)(8)));
+							str=s.stringlist.str(8);
 						}
 						battle_mes(str,60*3);
 						break;
@@ -335,7 +335,7 @@ public class Another{
 							case  0:{
 								s.efg.ef[bchara_num_memo[bchara_turn_num]].type2=1;
 								s.efg.ef[bchara_num_memo[bchara_turn_num]].free[0]=0;
-								battle_mes((bchara_name[bchara_turn_num]+s.stringlist.str(((int)(9))))
+								battle_mes(bchara_name[bchara_turn_num]+s.stringlist.str(9)
 									,ssen);
 								break;
 							}
@@ -368,28 +368,28 @@ public class Another{
 					if(bchara_act[bchara_turn_num]==1){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[0]+s.stringlist.str(((int)(10))))
+								battle_mes(bchara_name[0]+s.stringlist.str(10)
 									,ssen);
 								break;
 							}
 							case  5:{
 								s.so.se_play(7);
-								s.efg.efc(((int)(s.efg.ef[bchara_num_memo[0]].x))
-									,((int)(s.efg.ef[bchara_num_memo[0]].y-4))
+								s.efg.efc((int)(s.efg.ef[bchara_num_memo[0]].x)
+									,(int)(s.efg.ef[bchara_num_memo[0]].y-4)
 									,s.efg.SHOCKWAVE,1);
 								break;
 							}
 							case 10*4:{
 								s.so.se_play(1);
-								s.efg.efc(((int)(s.efg.ef[bchara_num_memo[0]].x))
-									,((int)(s.efg.ef[bchara_num_memo[0]].y-44))
+								s.efg.efc((int)(s.efg.ef[bchara_num_memo[0]].x)
+									,(int)(s.efg.ef[bchara_num_memo[0]].y-44)
 									,s.efg.BattleTHROWBOMB,0);
 								break;
 							}
 							case 10*9+6:{
 								s.so.se_play(43);
-								s.efg.efc(((int)(s.efg.ef[bchara_num_memo[3]].x))
-									,((int)(s.efg.ef[bchara_num_memo[3]].y-8))
+								s.efg.efc((int)(s.efg.ef[bchara_num_memo[3]].x)
+									,(int)(s.efg.ef[bchara_num_memo[3]].y-8)
 									,s.efg.EXPLODE,0);
 								break;
 							}
@@ -408,7 +408,7 @@ public class Another{
 					if(bchara_act[bchara_turn_num]==2){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[0]+s.stringlist.str(((int)(11)))),
+								battle_mes(bchara_name[0]+s.stringlist.str(11),
 									ssen);
 								break;
 							}
@@ -426,17 +426,17 @@ public class Another{
 					if(bchara_act[bchara_turn_num]==3){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[bchara_turn_num]+s.stringlist.str(((int)(12))))
+								battle_mes(bchara_name[bchara_turn_num]+s.stringlist.str(12)
 									,ssen);
 								break;
 							}
 							case 10*0+5:{
 								s.so.se_play(43);
-								s.efg.efc(((int)(s.efg.ef[bchara_num_memo[bchara_turn_num]].x))
-									,((int)(s.efg.ef[bchara_num_memo[bchara_turn_num]].y-8))
+								s.efg.efc((int)(s.efg.ef[bchara_num_memo[bchara_turn_num]].x)
+									,(int)(s.efg.ef[bchara_num_memo[bchara_turn_num]].y-8)
 									,s.efg.EXPLODE,0);
-								s.efg.efc(((int)(s.efg.ef[bchara_num_memo[3]].x))
-									,((int)(s.efg.ef[bchara_num_memo[3]].y-8))
+								s.efg.efc((int)(s.efg.ef[bchara_num_memo[3]].x)
+									,(int)(s.efg.ef[bchara_num_memo[3]].y-8)
 									,s.efg.EXPLODE,0);
 								break;
 							}
@@ -467,8 +467,8 @@ public class Another{
 					if(bchara_act[bchara_turn_num]==4){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[bchara_turn_num]
-									+s.stringlist.str(((int)(13)))),ssen);
+								battle_mes(bchara_name[bchara_turn_num]
+									+s.stringlist.str(13),ssen);
 								break;
 							}
 							case 10*8+10:{
@@ -481,8 +481,8 @@ public class Another{
 					if(bchara_act[bchara_turn_num]==5){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[bchara_turn_num]
-									+s.stringlist.str(((int)(14)))),ssen);
+								battle_mes(bchara_name[bchara_turn_num]
+									+s.stringlist.str(14),ssen);
 								break;
 							}
 							case 10*8+10:{
@@ -495,7 +495,7 @@ public class Another{
 					if(bchara_act[bchara_turn_num]==6){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[bchara_turn_num]+s.stringlist.str(((int)(15))))
+								battle_mes(bchara_name[bchara_turn_num]+s.stringlist.str(15)
 									,ssen);
 								break;
 							}
@@ -542,7 +542,7 @@ public class Another{
 					if(bchara_act[bchara_turn_num]==7){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[bchara_turn_num]+s.stringlist.str(((int)(16))))
+								battle_mes(bchara_name[bchara_turn_num]+s.stringlist.str(16)
 									,ssen);
 								break;
 							}
@@ -555,9 +555,9 @@ public class Another{
 									int plus=bchara_hp_max[num];
 									int ln=m.strlength(""+plus);
 									s.efg.back();
-									int neff=s.efg.efc(((int)(s.efg.ef[
-										bchara_num_memo[num]].x-ln*8/2)),((int)(
-										s.efg.ef[bchara_num_memo[num]].y-8))
+									int neff=s.efg.efc((int)(s.efg.ef[
+										bchara_num_memo[num]].x-ln*8/2),(int)(
+										s.efg.ef[bchara_num_memo[num]].y-8)
 										,s.efg.GETDAMAGE,1);
 									s.efg.ef[neff].free[0]=plus;
 									bchara_hp[num]=bchara_hp[num]+plus;
@@ -582,8 +582,8 @@ public class Another{
 							case 0:{
 								s.efg.ef[bchara_num_memo[bchara_turn_num]].type2=10;
 								s.efg.ef[bchara_num_memo[bchara_turn_num]].free[0]=0;
-								battle_mes((bchara_name[bchara_turn_num]
-									+s.stringlist.str(((int)(17)))),ssen);
+								battle_mes(bchara_name[bchara_turn_num]
+									+s.stringlist.str(17),ssen);
 								break;
 							}
 							case 10*4:{
@@ -606,7 +606,7 @@ public class Another{
 									battle_damage(num,30*5*8);
 									s.so.se_play(6);
 								}else{
-									battle_mes(bchara_name[3]+s.stringlist.str(((int)(18))),ssen);
+									battle_mes(bchara_name[3]+s.stringlist.str(18),ssen);
 								}
 
 								break;
@@ -622,7 +622,7 @@ public class Another{
 					if(bchara_act[3]==11){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[bchara_turn_num]+s.stringlist.str(((int)(19))))
+								battle_mes(bchara_name[bchara_turn_num]+s.stringlist.str(19)
 									,ssen);
 								s.so.se_play(51);
 								break;
@@ -638,14 +638,14 @@ public class Another{
 					if(bchara_act[3]==12){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[bchara_turn_num]
-									+s.stringlist.str(((int)(20)))),120);
+								battle_mes(bchara_name[bchara_turn_num]
+									+s.stringlist.str(20),120);
 								break;
 							}
 							case 5:{
 								s.so.se_play(7);
-								s.efg.efc(((int)(s.efg.ef[bchara_num_memo[3]].x))
-									,((int)(s.efg.ef[bchara_num_memo[3]].y-4))
+								s.efg.efc((int)(s.efg.ef[bchara_num_memo[3]].x)
+									,(int)(s.efg.ef[bchara_num_memo[3]].y-4)
 									,s.efg.SHOCKWAVE,1);
 								break;
 							}
@@ -659,10 +659,10 @@ public class Another{
 									// The explosion only plays on fighters whose sprite y is at
 									// least 100.
 									if(s.efg.ef[bchara_num_memo[num]].y>=50*2){
-										s.efg.efc(((int)(s.efg.ef[bchara_num_memo[num]
-											].x))
-											,((int)(s.efg.ef[bchara_num_memo[num]]
-											.y-8))
+										s.efg.efc((int)(s.efg.ef[bchara_num_memo[num]
+											].x)
+											,(int)(s.efg.ef[bchara_num_memo[num]]
+											.y-8)
 											,s.efg.EXPLODE,0);
 									}
 								}
@@ -671,7 +671,7 @@ public class Another{
 							case 8*10:{
 								s.so.se_play(6);
 								if(bchara_act[1]==4 && bchara_hp[1]>=1){
-									battle_mes((bchara_name[1]+s.stringlist.str(((int)(21))))
+									battle_mes(bchara_name[1]+s.stringlist.str(21)
 										,ssen);
 								}
 								// num0 set to 0 means the fighter avoids this hit. Index 0 is
@@ -715,14 +715,14 @@ public class Another{
 					if(bchara_act[3]==13){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[bchara_turn_num]
-									+s.stringlist.str(((int)(22)))),100);
+								battle_mes(bchara_name[bchara_turn_num]
+									+s.stringlist.str(22),100);
 								break;
 							}
 							case 10*0+5:{
 								s.so.se_play(7);
-								s.efg.efc(((int)(s.efg.ef[bchara_num_memo[3]].x))
-									,((int)(s.efg.ef[bchara_num_memo[3]].y-4))
+								s.efg.efc((int)(s.efg.ef[bchara_num_memo[3]].x)
+									,(int)(s.efg.ef[bchara_num_memo[3]].y-4)
 									,s.efg.SHOCKWAVE,1);
 								break;
 							}
@@ -735,7 +735,7 @@ public class Another{
 							case 8*10:{
 								s.so.se_play(6);
 								if(bchara_act[1]==4 && bchara_hp[1]>=1){
-									battle_mes((bchara_name[1]+s.stringlist.str(((int)(23))))
+									battle_mes(bchara_name[1]+s.stringlist.str(23)
 										,ssen);
 								}
 								for(int num=0;num<=3-1;num++){
@@ -775,8 +775,8 @@ public class Another{
 					if(bchara_act[3]==14){
 						switch(btm){
 							case  0:{
-								battle_mes((bchara_name[bchara_turn_num]
-									+s.stringlist.str(((int)(24)))),ssen);
+								battle_mes(bchara_name[bchara_turn_num]
+									+s.stringlist.str(24),ssen);
 								break;
 							}
 							case 5:{
@@ -785,8 +785,8 @@ public class Another{
 							}
 							case 15:{
 								s.so.se_play(7);
-								s.efg.efc(((int)(s.efg.ef[bchara_num_memo[3]].x))
-									,((int)(s.efg.ef[bchara_num_memo[3]].y-4))
+								s.efg.efc((int)(s.efg.ef[bchara_num_memo[3]].x)
+									,(int)(s.efg.ef[bchara_num_memo[3]].y-4)
 									,s.efg.SHOCKWAVE,1);
 								break;
 							}
@@ -804,10 +804,10 @@ public class Another{
 									s.so.se_play(82);
 									s.so.se_wait(82,0);
 									for(int rot=0;rot<=0;rot+=180){
-										int dis=((int)(m.sin_r(30,btm*6+rot)));
-										int eff=s.efg.efc(((int)(s.efg.ef[
-											bchara_num_memo[3]].x+50))
-											,((int)(s.efg.ef[bchara_num_memo[3]].y-4))
+										int dis=(int)(m.sin_r(30,btm*6+rot));
+										int eff=s.efg.efc((int)(s.efg.ef[
+											bchara_num_memo[3]].x+50)
+											,(int)(s.efg.ef[bchara_num_memo[3]].y-4)
 											,s.efg.BattleLASER,0);
 										s.efg.ef[eff].free2[1]=dis;
 										s.efg.ef[eff].layer=1;
@@ -1169,7 +1169,7 @@ public class Another{
 
 					// The walk takes ln/8 frames. For example, a 220 px leg gives 27 frames, and
 					// each frame moves ln/27 along the heading.
-					free[2]=((int)(ln/speed));
+					free[2]=(int)(ln/speed);
 					free[5]=free[2];
 					free2[4]=ln-0;
 
@@ -1223,7 +1223,7 @@ public class Another{
 				}
 			}
 			{
-			int xx=((int)(this.free2[0]));
+			int xx=(int)(this.free2[0]);
 
 			int xx0=280;
 			float vx0;
@@ -1433,8 +1433,8 @@ public class Another{
 		// 3 characters and shifts the text 12 px left.
 		int ln=m.strlength(""+damage);
 		s.efg.back();
-		int neff=s.efg.efc(((int)(s.efg.ef[bchara_num_memo[chara]].x-ln*8/2))
-			,((int)(s.efg.ef[bchara_num_memo[chara]].y-8))
+		int neff=s.efg.efc((int)(s.efg.ef[bchara_num_memo[chara]].x-ln*8/2)
+			,(int)(s.efg.ef[bchara_num_memo[chara]].y-8)
 			,s.efg.GETDAMAGE,0);
 		s.efg.ef[neff].free[0]=damage;
 
@@ -1461,7 +1461,7 @@ public class Another{
 		}
 
 		if(s.gametype==s.WORLDMAP){
-			int cx=((int)(-s.cam.x+s.dw/2));
+			int cx=(int)(-s.cam.x+s.dw/2);
 			
 			{
 				int xx=0;
@@ -1621,7 +1621,7 @@ public class Another{
 				,20,y+num*yw);
 
 			num=2+1;
-			g.str2(s.stringlist.str(((int)(25))) + (5-bturn) + s.stringlist.str(((int)(26))),20,y+num*yw);
+			g.str2(s.stringlist.str(25) + (5-bturn) + s.stringlist.str(26),20,y+num*yw);
 
 			s.meg.draw();
 
@@ -1757,11 +1757,11 @@ public class Another{
 			g.setClearre();
 		}
 		if(s.gametype==s.WORLDMAP){
-			int cx=((int)(-s.cam.x+s.dw/2));
+			int cx=(int)(-s.cam.x+s.dw/2);
 
 			if(worldplayerdrawwait<=0){
-				int x=((int)(free2[0]));
-				int y=((int)(free2[1]));
+				int x=(int)(free2[0]);
+				int y=(int)(free2[1]);
 				if(free[6]==-1){
 					g.turn();
 				}
@@ -1815,7 +1815,7 @@ public class Another{
 			int oriy=0;
 			g.drawImage2(im.img[0][26][0],orix,oriy);
 			if(s.ufoappear>=1){
-				g.drawImage(im.img[2][18][0],640/2,20+((int)(m.sin_r(10,tm))));
+				g.drawImage(im.img[2][18][0],640/2,20+(int)(m.sin_r(10,tm)));
 				g.drawImage(im.img[2][7][0],40*15,40*8);
 			}
 		}

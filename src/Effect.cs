@@ -666,7 +666,7 @@ public class Effect:SuperMove
 					free[0]=m.rand(1);//0～1
 					free2[0]=1.6f+m.rand2(0.40f);
 					free2[1]=225+m.rand2(16);//225度 斜め矢印
-					free2[2]=0.2f+(float)m.rand(0.4f);
+					free2[2]=0.2f+m.rand(0.4f);
 					
 					free2[3]=free2[1];
 					

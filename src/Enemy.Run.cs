@@ -435,7 +435,7 @@
                                     }
                                     else
                                     {
-                                        x += (float)(3.3f) * inversion;
+                                        x += 3.3f * inversion;
                                         if (x < 3100 && s.stage == 4)
                                         {
                                             inversion = 1;
@@ -3205,7 +3205,7 @@
                             {
                                 s.pl.outpattern = 10;
                                 s.pl.damage();
-                                free2[4] = (float)(m.search(x2, y2, x3, y3));
+                                free2[4] = m.search(x2, y2, x3, y3);
                                 free[4] = 1;
 
                                 //エフェクト

@@ -1148,6 +1148,6 @@ public class Menu : SuperMove
         // Type 1 is the smaller battle cursor, drawn at half scale with a smaller offset. The
         // image spins with s.an.tm.
         if ( typex == 1 ) { magg =0.6f; c=4; t=8; }
-        g.drawImage(im.img[7][12][0],(int)(x+c),(int)(y+t),(float)(magg),(float)(-(s.an.tm/2)));
+        g.drawImage(im.img[7][12][0],(int)(x+c),(int)(y+t),magg,-(s.an.tm/2));
     }
 }

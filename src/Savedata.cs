@@ -139,7 +139,7 @@ public class Savedata
 		s.autodush=savedata_box[37];
 		
 		for(i=0;i<=3;i++){
-			input.input_save_box[i][0]=((int)savedata_box[10+i*4]<<24)+((int)savedata_box[11+i*4]<<16)+((int)savedata_box[12+i*4]<<8)+(int)savedata_box[13+i*4];		
+			input.input_save_box[i][0]=(savedata_box[10+i*4]<<24)+(savedata_box[11+i*4]<<16)+(savedata_box[12+i*4]<<8)+savedata_box[13+i*4];		
 		}
 		for(i=0;i<8;i++){
 			s.jewel[i]=savedata_box[46+i];
