@@ -54,7 +54,7 @@ public class Another{
 	string battle_mes_str="";
 	int battle_mes_tm=0;
 	
-	public int apppear_tm=0;
+	public int appear_tm=0;
 
 	Misc m;
 	MainCanvas g;
@@ -116,7 +116,7 @@ public class Another{
 
 		go_flag=0;
 
-		apppear_tm=0;
+		appear_tm=0;
 		worldenemy=0;
 		worldenemywait=-1;
 		worldplayerdrawwait=-1;
@@ -312,7 +312,7 @@ public class Another{
 				}
 			}
 			if(battlestart==1){
-				int ssen=100;
+				int mes_time=100;
 				// At the start of each turn the acting index skips over dead party members. Two
 				// passes cover up to two dead in a row.
 				if(btm==0){
@@ -336,7 +336,7 @@ public class Another{
 								s.efg.ef[bchara_num_memo[bchara_turn_num]].type2=1;
 								s.efg.ef[bchara_num_memo[bchara_turn_num]].free[0]=0;
 								battle_mes(bchara_name[bchara_turn_num]+s.stringlist.str(9)
-									,ssen);
+									,mes_time);
 								break;
 							}
 							case 10*4:{
@@ -369,7 +369,7 @@ public class Another{
 						switch(btm){
 							case  0:{
 								battle_mes(bchara_name[0]+s.stringlist.str(10)
-									,ssen);
+									,mes_time);
 								break;
 							}
 							case  5:{
@@ -409,7 +409,7 @@ public class Another{
 						switch(btm){
 							case  0:{
 								battle_mes(bchara_name[0]+s.stringlist.str(11),
-									ssen);
+									mes_time);
 								break;
 							}
 							case 10*1:{
@@ -427,7 +427,7 @@ public class Another{
 						switch(btm){
 							case  0:{
 								battle_mes(bchara_name[bchara_turn_num]+s.stringlist.str(12)
-									,ssen);
+									,mes_time);
 								break;
 							}
 							case 10*0+5:{
@@ -468,7 +468,7 @@ public class Another{
 						switch(btm){
 							case  0:{
 								battle_mes(bchara_name[bchara_turn_num]
-									+s.stringlist.str(13),ssen);
+									+s.stringlist.str(13),mes_time);
 								break;
 							}
 							case 10*8+10:{
@@ -482,7 +482,7 @@ public class Another{
 						switch(btm){
 							case  0:{
 								battle_mes(bchara_name[bchara_turn_num]
-									+s.stringlist.str(14),ssen);
+									+s.stringlist.str(14),mes_time);
 								break;
 							}
 							case 10*8+10:{
@@ -496,7 +496,7 @@ public class Another{
 						switch(btm){
 							case  0:{
 								battle_mes(bchara_name[bchara_turn_num]+s.stringlist.str(15)
-									,ssen);
+									,mes_time);
 								break;
 							}
 							case 10*1:{
@@ -543,7 +543,7 @@ public class Another{
 						switch(btm){
 							case  0:{
 								battle_mes(bchara_name[bchara_turn_num]+s.stringlist.str(16)
-									,ssen);
+									,mes_time);
 								break;
 							}
 							case 10*2:{
@@ -583,7 +583,7 @@ public class Another{
 								s.efg.ef[bchara_num_memo[bchara_turn_num]].type2=10;
 								s.efg.ef[bchara_num_memo[bchara_turn_num]].free[0]=0;
 								battle_mes(bchara_name[bchara_turn_num]
-									+s.stringlist.str(17),ssen);
+									+s.stringlist.str(17),mes_time);
 								break;
 							}
 							case 10*4:{
@@ -606,7 +606,7 @@ public class Another{
 									battle_damage(num,30*5*8);
 									s.so.se_play(6);
 								}else{
-									battle_mes(bchara_name[3]+s.stringlist.str(18),ssen);
+									battle_mes(bchara_name[3]+s.stringlist.str(18),mes_time);
 								}
 
 								break;
@@ -623,7 +623,7 @@ public class Another{
 						switch(btm){
 							case  0:{
 								battle_mes(bchara_name[bchara_turn_num]+s.stringlist.str(19)
-									,ssen);
+									,mes_time);
 								s.so.se_play(51);
 								break;
 							}
@@ -672,7 +672,7 @@ public class Another{
 								s.so.se_play(6);
 								if(bchara_act[1]==4 && bchara_hp[1]>=1){
 									battle_mes(bchara_name[1]+s.stringlist.str(21)
-										,ssen);
+										,mes_time);
 								}
 								// num0 set to 0 means the fighter avoids this hit. Index 0 is
 								// spared by act 2 or by a living guard at index 1. Index 2 is
@@ -736,7 +736,7 @@ public class Another{
 								s.so.se_play(6);
 								if(bchara_act[1]==4 && bchara_hp[1]>=1){
 									battle_mes(bchara_name[1]+s.stringlist.str(23)
-										,ssen);
+										,mes_time);
 								}
 								for(int num=0;num<=3-1;num++){
 									int num0=1;
@@ -776,7 +776,7 @@ public class Another{
 						switch(btm){
 							case  0:{
 								battle_mes(bchara_name[bchara_turn_num]
-									+s.stringlist.str(24),ssen);
+									+s.stringlist.str(24),mes_time);
 								break;
 							}
 							case 5:{
@@ -1107,7 +1107,7 @@ public class Another{
 
 			// World-map input is only read while the player is standing and the appear animation
 			// is not running.
-			if(free[2]<0 && apppear_tm<=0){
+			if(free[2]<0 && appear_tm<=0){
 				if(input.rinput(0,0)!=0){
 					go_flag=1;
 				}
@@ -1121,20 +1121,20 @@ public class Another{
 					// The stage-2 and stage-8 confirm first spawns a map enemy, and entering the
 					// stage waits 90 frames for it.
 					if(worldenemy<=0 && worldenemywait<=0){
-						int leafe=0;
+						int map_enemy=0;
 						if(s.clear_stage==1 && movepoint==2){
-							leafe=1;
+							map_enemy=1;
 						}
 						if(s.clear_stage==7 && movepoint==8){
-							leafe=2;
+							map_enemy=2;
 						}
-						if(leafe>=1){
-							if(leafe==1){
+						if(map_enemy>=1){
+							if(map_enemy==1){
 								worldenemy=1;
 								worldenemywait=30*3;
 								s.efg.efc(worldmovepoint[movepoint][0],worldmovepoint[movepoint][1],s.efg.WORLDENEMY,0);
 							}
-							if(leafe==2){
+							if(map_enemy==2){
 								worldenemy=2;
 								worldenemywait=30*3;
 								s.efg.efc(worldmovepoint[movepoint][0],worldmovepoint[movepoint][1],s.efg.WORLDENEMY2,0);
@@ -1201,24 +1201,24 @@ public class Another{
 			
 			
 			
-			// apppear_tm climbs by 4 per frame and is clamped at 735. Its sound plays in the
+			// appear_tm climbs by 4 per frame and is clamped at 735. Its sound plays in the
 			// narrow window just past 540. At 735 it clears and auto-steps to the newly opened
 			// stage.
-			if(apppear_tm>=1){
-				apppear_tm=apppear_tm+4;
+			if(appear_tm>=1){
+				appear_tm=appear_tm+4;
 
 				int LAST_TIME=60*8;
-				if(apppear_tm>255+LAST_TIME){
-					apppear_tm=255+LAST_TIME;
+				if(appear_tm>255+LAST_TIME){
+					appear_tm=255+LAST_TIME;
 				}
 
-				if(apppear_tm>LAST_TIME+60
-					&& apppear_tm<LAST_TIME+60+4-1){
+				if(appear_tm>LAST_TIME+60
+					&& appear_tm<LAST_TIME+60+4-1){
 
 					s.so.se_play(49);
 				}
-				if(apppear_tm>=LAST_TIME+255){
-					apppear_tm=0;
+				if(appear_tm>=LAST_TIME+255){
+					appear_tm=0;
 					go_flag=1;
 				}
 			}
@@ -1269,69 +1269,69 @@ public class Another{
 				s.pl.tm=0;
 			}
 			
-			int sden=-1;
+			int enemy_type=-1;
 			int st=20;
 			// A new enemy enters every 240 frames, starting at frame 20. The last-boss and
 			// secret-boss slots only fill when their conditions hold.
-			int trst=10*4*6;
+			int interval=10*4*6;
 			if(tm==st){
-				sden=s.eng.ZIEN;
+				enemy_type=s.eng.ZIEN;
 			}
-			if(tm==st+trst){
-				sden=s.eng.CANNONBULLET;
-			}if(tm==st+trst*2){
-				sden=s.eng.KILLERFLOWER;
-			}if(tm==st+trst*3){
-				sden=s.eng.YOUKAN;
-			}if(tm==st+trst*4){
-				sden=s.eng.BACKATK;
-			}if(tm==st+trst*5){
-				sden=s.eng.FROG;
-			}if(tm==st+trst*6){
-				sden=s.eng.CANNONBULLET2;
-			}if(tm==st+trst*7){
-				sden=s.eng.THROWE;
-			}if(tm==st+trst*8){
-				sden=s.eng.FLY;
-			}if(tm==st+trst*9){
-				sden=s.eng.RAMMING;
-			}if(tm==st+trst*10){
-				sden=s.eng.BOSS1;
-			}if(tm==st+trst*11){
-				sden=s.eng.BOSS2;
-			}if(tm==st+trst*12){
-				sden=s.eng.BOSS3;
-			}if(tm==st+trst*13){
+			if(tm==st+interval){
+				enemy_type=s.eng.CANNONBULLET;
+			}if(tm==st+interval*2){
+				enemy_type=s.eng.KILLERFLOWER;
+			}if(tm==st+interval*3){
+				enemy_type=s.eng.YOUKAN;
+			}if(tm==st+interval*4){
+				enemy_type=s.eng.BACKATK;
+			}if(tm==st+interval*5){
+				enemy_type=s.eng.FROG;
+			}if(tm==st+interval*6){
+				enemy_type=s.eng.CANNONBULLET2;
+			}if(tm==st+interval*7){
+				enemy_type=s.eng.THROWE;
+			}if(tm==st+interval*8){
+				enemy_type=s.eng.FLY;
+			}if(tm==st+interval*9){
+				enemy_type=s.eng.RAMMING;
+			}if(tm==st+interval*10){
+				enemy_type=s.eng.BOSS1;
+			}if(tm==st+interval*11){
+				enemy_type=s.eng.BOSS2;
+			}if(tm==st+interval*12){
+				enemy_type=s.eng.BOSS3;
+			}if(tm==st+interval*13){
 				if(s.hardmode==1 || s.ending_type==1){
-					sden=s.eng.LASTBOSS;
+					enemy_type=s.eng.LASTBOSS;
 				}
-			}if(tm==st+trst*14){
+			}if(tm==st+interval*14){
 				if(s.ufoappear==2){
-					sden=s.eng.SECRETBOSS;
+					enemy_type=s.eng.SECRETBOSS;
 				}
 			}
 
-			if(sden>=0){
+			if(enemy_type>=0){
 
-				int en=s.eng.enc(640+80,360,sden,98);
-				if(sden==s.eng.CANNONBULLET){
+				int en=s.eng.enc(640+80,360,enemy_type,98);
+				if(enemy_type==s.eng.CANNONBULLET){
 					s.eng.en[en].y=120;
 					s.eng.en[en].type2=0;
 				}
-				if(sden==s.eng.CANNONBULLET2){
+				if(enemy_type==s.eng.CANNONBULLET2){
 					s.eng.en[en].y=240;
 					s.eng.en[en].type2=0;
 				}
-				if(sden==s.eng.BOSS2){
+				if(enemy_type==s.eng.BOSS2){
 					s.eng.en[en].y=320;
 				}
-				if(sden==s.eng.FLY){
+				if(enemy_type==s.eng.FLY){
 					s.eng.en[en].y=160;
 				}
-				if(sden==s.eng.LASTBOSS){
+				if(enemy_type==s.eng.LASTBOSS){
 					s.eng.en[en].y=240;
 				}
-				if(sden == s.eng.SECRETBOSS){
+				if(enemy_type == s.eng.SECRETBOSS){
 					s.eng.en[en].y=120;
 				}
 			}
@@ -1476,9 +1476,9 @@ public class Another{
 			for(int num=0;num<=16-1;num++){
 				if(num>=1 && s.clear_stage+1>=num){
 					if(s.clear_stage+1==num){
-						// The newly opened stage marker fades in with apppear_tm minus 480. An
+						// The newly opened stage marker fades in with appear_tm minus 480. An
 						// idle value of 0 gives -480, which is mapped to fully opaque.
-						int ac=apppear_tm-60*8;
+						int ac=appear_tm-60*8;
 						if(ac==-60*8){
 							ac=255;
 						}
@@ -1516,7 +1516,7 @@ public class Another{
 						g.setClearre();
 					}
 					if(s.clear_stage==num){
-						int ac=apppear_tm-60*8;
+						int ac=appear_tm-60*8;
 						if(ac==-60*8){
 							ac=255;
 						}

@@ -1415,12 +1415,12 @@ int mgap2=6;
 				
 				
 			if(type==s.efg.LIFTBREAK){//リフトラストライド、破壊演出
-				int spint=-30;
+				int angle=-30;
 				if(type2==1){
-					spint*=-1;
+					angle*=-1;
 					g.turn();
 				}
-				g.drawImage(im.img[4][1][0],sdx,sdy,1,spint);
+				g.drawImage(im.img[4][1][0],sdx,sdy,1,angle);
 				g.turnre();
 			}
 			if(type==s.efg.SNOWBREAK){//氷ダッシュ、破壊演出
@@ -1501,12 +1501,12 @@ int mgap2=6;
 			int a4flag=0;
 			if(type==s.efg.EXPLODEMINI1){//ミニ爆発の写像エフェクト
 
-				int baase=tm/6;
-				if(baase<6){
+				int frame=tm/6;
+				if(frame<6){
 				a1flag=1;
 				a2flag=7;
 				a3flag=0;
-				a4flag=baase;
+				a4flag=frame;
 				if(type2==1){
 					a3flag=19;
 				}
@@ -1514,24 +1514,24 @@ int mgap2=6;
 			}
 			if(type==s.efg.EXPLODEMINI2){//ミニ爆発の写像エフェクト
 			
-				int baase=tm/2;
-				if(baase<10){
+				int frame=tm/2;
+				if(frame<10){
 				a1flag=1;
 				a2flag=7;
 				a3flag=1;
-				a4flag=baase;
+				a4flag=frame;
 				if(type2==1){
 					a3flag=20;
 				}
 				}
 			}
 			if(type==s.efg.EXPLODEMINI3){//ボスミニ爆発の写像エフェクト
-				int baase=tm/2;
-				if(baase<12){
+				int frame=tm/2;
+				if(frame<12){
 				a1flag=1;
 				a2flag=7;
 				a3flag=2;
-				a4flag=baase;
+				a4flag=frame;
 				if(type2==1){
 					a3flag=14;
 				}
@@ -1564,12 +1564,12 @@ int mgap2=6;
 			if(type==s.efg.CLOTHESBREAK){//服破壊演出
 				layer=1;
 				
-				int baase=tm/4;
-				if(baase<4){
+				int frame=tm/4;
+				if(frame<4){
 				a1flag=1;
 				a2flag=7;
 				a3flag=21;
-				a4flag=baase;
+				a4flag=frame;
 				}
 				else{
 					destroy();
@@ -1606,9 +1606,9 @@ int mgap2=6;
 					a=24;
 				}
 				
-				int baase=tm%4;
-				if(baase<7){
-				g.drawImage(im.img[7][a][baase],sdx,sdy);
+				int frame=tm%4;
+				if(frame<7){
+				g.drawImage(im.img[7][a][frame],sdx,sdy);
 				}
 			
 				}
@@ -1796,8 +1796,8 @@ int mgap2=6;
 				}
 				
 				if(type==s.efg.BattleTHROWBOMB){//バトラー演出
-					int baase=tm%24/6;
-					g.drawImage(im.img[2][31][baase],sdx,sdy);
+					int frame=tm%24/6;
+					g.drawImage(im.img[2][31][frame],sdx,sdy);
 				}	
 				if(type==s.efg.BattleLASER){//バトラー演出
 					g.drawImage(im.img[7][7][0],sdx,sdy);
@@ -1830,7 +1830,7 @@ int mgap2=6;
 				if(type==s.efg.BOSSLIFE){//ボスのライフ残量を描く
 					g.sc(240);
 					g.setfont(4);
-					int zurawidth=500;
+					int bar_x=500;
 					string enname="";
 					if(s.stage==8){
 						enname=s.enemyname[1];
@@ -1849,14 +1849,14 @@ int mgap2=6;
 					 	//UFO
 					 }
 					
-					g.str3(enname,zurawidth-20-4,12);
-					g.drawImage(im.img[7][9][0],zurawidth+60+18-20,72);
+					g.str3(enname,bar_x-20-4,12);
+					g.drawImage(im.img[7][9][0],bar_x+60+18-20,72);
 					
 					
 					int gap=4;
 					for(int i=1;i<=free[1];i+=gap){
 						g.drawImage2(im.img[7][10][0],
-						zurawidth+i-20,49);
+						bar_x+i-20,49);
 					}
 					g.setfont(0);
 				}

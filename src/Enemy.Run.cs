@@ -3670,15 +3670,15 @@
                                 // ball at x = 600 at 460, and phase 4 at 480.
                                 if (free1 == 3)
                                 {
-                                    int times = 0;
-                                    int timee = 4;
+                                    int first_shot = 0;
+                                    int last_shot = 4;
                                     if (s.hardmode == 0)
                                     {
-                                        times = 0;
-                                        timee = 3;
+                                        first_shot = 0;
+                                        last_shot = 3;
                                     }
 
-                                    if (free0 >= 40 + 70 * times && free0 <= 40 + 70 * timee && free0 % 70 == 40)
+                                    if (free0 >= 40 + 70 * first_shot && free0 <= 40 + 70 * last_shot && free0 % 70 == 40)
                                     {
                                         s.so.se_play(1);
                                         s.so.se_wait(1, 0);
@@ -4745,43 +4745,43 @@
                                         if (free1 == 2)
                                         {
                                             int time = 24;
-                                            int waktm = 120;
+                                            int period = 120;
                                             int last = 72;
                                             if (s.hardmode == 1)
                                             {
                                                 time = 6;
-                                                waktm = 90;
+                                                period = 90;
                                                 last = 48;
                                             }
                                             for (int b = 0; b <= last; b += time)
                                             {
-                                                if (free0 % waktm == b)
+                                                if (free0 % period == b)
                                                 {
-                                                    int nerai = 36;
-                                                    int min = -nerai;
-                                                    int max = nerai;
+                                                    int spread = 36;
+                                                    int min = -spread;
+                                                    int max = spread;
                                                     if (time3 <= 2)
                                                     {
-                                                        min = -nerai / 2;
-                                                        max = nerai / 2;
+                                                        min = -spread / 2;
+                                                        max = spread / 2;
                                                     }
-                                                    // These change nerai after min and max are set, so
+                                                    // These change spread after min and max are set, so
                                                     // only the step of the spread changes: 36 gives 3
                                                     // shots over ±36, 24 gives 4.
                                                     if (time3 >= 3 && time3 <= 6)
                                                     {
-                                                        nerai = 36;
+                                                        spread = 36;
                                                     }
                                                     if (time3 >= 7)
                                                     {
-                                                        nerai = 24;
+                                                        spread = 24;
                                                     }
                                                     if (s.hardmode == 1)
                                                     {
                                                         min *= 2;
                                                         max *= 2;
                                                     }
-                                                    for (int th = min; th <= max; th += nerai)
+                                                    for (int th = min; th <= max; th += spread)
                                                     {
                                                         s.eng.back();
                                                         int num2 = s.eng.enc((int)x, (int)y, s.eng.ENEMYSHOT, 0);
@@ -4806,40 +4806,40 @@
                                         if (free1 == 3)
                                         {
                                             int time = 30;
-                                            int waktm = 10;
+                                            int step = 10;
                                             if (time3 >= 3 && time3 <= 5)
                                             {
                                                 time = 40;
-                                                waktm = 8;
+                                                step = 8;
                                             }
                                             if (time3 >= 6)
                                             {
                                                 time = 50;
-                                                waktm = 6;
+                                                step = 6;
                                             }
                                             if (s.hardmode == 1)
                                             {
                                                 time += 10;
                                             }
 
-                                            int chohi = 0;
-                                            int chohi2 = 30 * 1;
+                                            int side_bursts = 0;
+                                            int side_angle = 30 * 1;
                                             if (s.hardmode == 1)
                                             {
-                                                chohi = 0;
+                                                side_bursts = 0;
                                                 if (time3 >= 3 && time3 <= 5)
                                                 {
-                                                    chohi = 2;
-                                                    chohi2 = 24 * 1;
+                                                    side_bursts = 2;
+                                                    side_angle = 24 * 1;
                                                 }
                                                 if (time3 >= 6)
                                                 {
-                                                    chohi = 1;
+                                                    side_bursts = 1;
                                                 }
                                             }
-                                            for (int b = -chohi2 * chohi; b <= chohi2 * chohi; b += chohi2)
+                                            for (int b = -side_angle * side_bursts; b <= side_angle * side_bursts; b += side_angle)
                                             {
-                                                for (int j = 0; j <= time; j += waktm)
+                                                for (int j = 0; j <= time; j += step)
                                                 {
                                                     if (free0 % 80 == j)
                                                     {
@@ -5664,10 +5664,10 @@
                                                     {
                                                         float x2 = s.pl.x + m.cos_r(80 * 9, th);
                                                         float y2 = s.pl.y + m.sin_r(80 * 9, th);
-                                                        int mou = 12 - 4;
+                                                        int angle_offset = 12 - 4;
                                                         s.eng.back();
                                                         int num2 = s.eng.enc((int)x2, (int)y2, s.eng.ENEMYSHOT, 0);
-                                                        s.eng.en[num2].th = m.search(x2, y2, s.pl.x, s.pl.y) - mou;
+                                                        s.eng.en[num2].th = m.search(x2, y2, s.pl.x, s.pl.y) - angle_offset;
                                                         s.eng.en[num2].sp = 12;
                                                         s.eng.en[num2].free[4] = 4;
                                                         s.eng.en[num2].free[6] = 1;
@@ -5719,12 +5719,12 @@
                                                     float x2 = 580 + m.cos_r(30, th);
                                                     float y2 = y + m.sin_r(30, th);
                                                     int num2 = s.eng.enc((int)x2, (int)y2, s.eng.ENEMYSHOT, 0);
-                                                    int mou = 0;
+                                                    int angle_offset = 0;
                                                     if (free0 % 12 == 0)
                                                     {
-                                                        mou = 45;
+                                                        angle_offset = 45;
                                                     }
-                                                    s.eng.en[num2].th = th + m.sin_r(90, free0) + mou;
+                                                    s.eng.en[num2].th = th + m.sin_r(90, free0) + angle_offset;
                                                     s.eng.en[num2].sp = 9;
                                                     s.eng.en[num2].free[4] = 3;
                                                 }
@@ -5739,12 +5739,12 @@
                                                     float x2 = 600 + m.cos_r(30, th);
                                                     float y2 = y + m.sin_r(30, th);
                                                     int num2 = s.eng.enc((int)x2, (int)y2, s.eng.ENEMYSHOT, 0);
-                                                    int mou = 0;
+                                                    int angle_offset = 0;
                                                     if (free0 % 12 == 0)
                                                     {
-                                                        mou = 45;
+                                                        angle_offset = 45;
                                                     }
-                                                    s.eng.en[num2].th = th + m.sin_r(90, free0) + mou;
+                                                    s.eng.en[num2].th = th + m.sin_r(90, free0) + angle_offset;
                                                     s.eng.en[num2].sp = 8;
                                                     s.eng.en[num2].free[4] = 1;
                                                 }
@@ -5760,12 +5760,12 @@
                                                     float x2 = 580 + m.cos_r(20, th);
                                                     float y2 = y + m.sin_r(20, th);
                                                     int num2 = s.eng.enc((int)x2, (int)y2, s.eng.ENEMYSHOT, 0);
-                                                    int mou = 0;
+                                                    int angle_offset = 0;
                                                     if (free0 % 8 == 0)
                                                     {
-                                                        mou = 45;
+                                                        angle_offset = 45;
                                                     }
-                                                    s.eng.en[num2].th = th + m.sin_r(100, free0) + mou;
+                                                    s.eng.en[num2].th = th + m.sin_r(100, free0) + angle_offset;
                                                     s.eng.en[num2].sp = 7;
                                                     s.eng.en[num2].free[4] = 3;
                                                     s.eng.en[num2].free[5] = 1;
@@ -5775,12 +5775,12 @@
                                                     float x2 = 580 + m.cos_r(20, th);
                                                     float y2 = y + m.sin_r(20, th);
                                                     int num2 = s.eng.enc((int)x2, (int)y2, s.eng.ENEMYSHOT, 0);
-                                                    int mou = 0;
+                                                    int angle_offset = 0;
                                                     if (free0 % 8 == 0)
                                                     {
-                                                        mou = 45;
+                                                        angle_offset = 45;
                                                     }
-                                                    s.eng.en[num2].th = th + m.sin_r(100, -free0) + mou;
+                                                    s.eng.en[num2].th = th + m.sin_r(100, -free0) + angle_offset;
                                                     s.eng.en[num2].sp = 7;
                                                     s.eng.en[num2].free[4] = 1;
                                                     s.eng.en[num2].free[5] = 1;
@@ -6014,13 +6014,13 @@
                                 // Removed 120 px outside the screen horizontally and 200 px
                                 // vertically, or six times that when free[6] is 1 (shots that
                                 // start far off screen).
-                                int rept = 1;
+                                int reach = 1;
                                 if (free[6] == 1)
                                 {
-                                    rept = 6;
+                                    reach = 6;
                                 }
-                                if (dx >= 640 + 120 * rept || dx <= -(120 * rept) ||
-                                    dy >= 480 + 200 * rept || dy <= -(200 * rept))
+                                if (dx >= 640 + 120 * reach || dx <= -(120 * reach) ||
+                                    dy >= 480 + 200 * reach || dy <= -(200 * reach))
                                 {
                                     destroy();
                                 }
@@ -6035,31 +6035,31 @@
                             // or down by sign, and is bent back by 0.06 per frame.
                             if (type2 == 1 || type2 == 2)
                             {
-                                int rept = 1;
+                                int reach = 1;
                                 if (type2 == 2)
                                 {
-                                    rept = -1;
+                                    reach = -1;
                                 }
 
                                 if (tm == 0)
                                 {
-                                    ay = -5.4f * rept;
+                                    ay = -5.4f * reach;
                                 }
-                                ay += 0.06f * rept;
+                                ay += 0.06f * reach;
                             }
                             if (type2 == 13 || type2 == 14)
                             {
-                                int rept = 1;
+                                int reach = 1;
                                 if (type2 == 14)
                                 {
-                                    rept = -1;
+                                    reach = -1;
                                 }
 
                                 if (tm == 0)
                                 {
-                                    ay = -4.9f * rept;
+                                    ay = -4.9f * reach;
                                 }
-                                ay += 0.06f * rept;
+                                ay += 0.06f * reach;
                             }
 
                             // type2 10 homes vertically on the player at 0.12 per frame up to 4

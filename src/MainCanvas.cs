@@ -26,7 +26,7 @@ public class MainCanvas{
 	int swing_x;
 	int swing_y;
 	[DllImport("gdi32.dll")]
-	private static extern IntPtr AddFontMemResourceEx(IntPtr pFileView, System.UInt32 cjSize, IntPtr pvResrved, IntPtr pNumFonts);
+	private static extern IntPtr AddFontMemResourceEx(IntPtr pFileView, System.UInt32 cjSize, IntPtr pvReserved, IntPtr pNumFonts);
 	public void init(){
 		// The font file must be registered before the fonts are created below, since type 2 uses a
 		// face name it provides. The bytes are transformed in memory before registration.

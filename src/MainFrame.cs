@@ -91,7 +91,7 @@ public class MainFrame
 			// wait_time[0..2] hold the run, draw and whole-frame durations, shown on the debug
 			// overlay.
 			wait_time[0]=m.get_time()-w;
-			fps=m.FpsTimeFanction();
+			fps=m.FpsTimeFunction();
 			// Holding 2 in debug mode draws only every fifth eligible frame and shortens the frame
 			// wait, so the game runs about five times faster.
 			int con_num=1;

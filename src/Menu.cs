@@ -68,21 +68,21 @@ public class Menu : SuperMove
                 input_ok=1;
                 unity_input_max=3;
                 //戦闘開始メニューを開いているならフリーズ
-                int stert= 1;
+                int active= 1;
                 for ( int c=0; c < s.meg.me_max; ++c )
                 {
                     if ( s.meg.me[c].on != 0 )
                     {
                         if ( s.meg.me[c].type == s.meg.STARTMENU2 )
                         {
-                            stert=0;
+                            active=0;
                             input_ok=0;
                         }
                     }
                 }
 
                 //入力
-                if ( stert == 1 )
+                if ( active == 1 )
                 {
                     // chara_select is -1 once all party members have chosen, which stops input
                     // here until something sets it back to 0 or above.
@@ -1142,12 +1142,12 @@ public class Menu : SuperMove
     //target
     void targetdraw (float x ,float y ,int typex)
     {
-        float magg=1.2f;
+        float scale=1.2f;
         int c=16;
         int t=16;
         // Type 1 is the smaller battle cursor, drawn at half scale with a smaller offset. The
         // image spins with s.an.tm.
-        if ( typex == 1 ) { magg =0.6f; c=4; t=8; }
-        g.drawImage(im.img[7][12][0],(int)(x+c),(int)(y+t),magg,-(s.an.tm/2));
+        if ( typex == 1 ) { scale =0.6f; c=4; t=8; }
+        g.drawImage(im.img[7][12][0],(int)(x+c),(int)(y+t),scale,-(s.an.tm/2));
     }
 }

@@ -1436,19 +1436,19 @@ public class Player : Decision
                             s.so.se_play(21);
                             num = 1;
 
-                            int kori = 0;
+                            int fatal = 0;
                             // Grabbing CANNONBULLET2 kills the player and places it above their
                             // head; any other grab stops the search at once.
                             if (s.eng.en[i2].type == s.eng.CANNONBULLET2)
                             {
-                                kori = 1;
+                                fatal = 1;
                                 this.outpattern = 8;
                                 s.so.se_play(25);
                                 s.pl.damage();
                                 s.ac.AchievementOpen(7);
                                 s.ac.AchievementOpen(22);
                             }
-                            if (kori != 1) break;
+                            if (fatal != 1) break;
                             s.eng.en[i2].x = s.pl.x;
                             s.eng.en[i2].y = s.pl.y - s.pl.h / 2 - h / 2 - 16;
                             break;

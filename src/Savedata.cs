@@ -103,7 +103,7 @@ public class Savedata
 		}	
 		
 		// A negative life is shifted up by 30000000 so its stored bytes hold a non-negative value;
-		// line 111 undoes this for the in-memory value.
+		// the end of this method undoes this for the in-memory value.
 		if(s.life<0)s.life+=30000000;
 		
 		savedata_box[40]=(byte)s.clear_stage;

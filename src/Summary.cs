@@ -600,7 +600,7 @@ public class Summary
         if ( an.movepoint > clear_stage )
         {
           clear_stage = an.movepoint;
-          an.apppear_tm = 1;
+          an.appear_tm = 1;
           input.wait(180);
         }
         save.filesave();

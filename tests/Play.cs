@@ -154,7 +154,7 @@ public class Play : IDisposable
 	/// </summary>
 	public bool Standing()
 	{
-		return s.gametype == s.WORLDMAP && input.input_wait <= 0 && s.an.free[2] < 0 && s.an.apppear_tm <= 0;
+		return s.gametype == s.WORLDMAP && input.input_wait <= 0 && s.an.free[2] < 0 && s.an.appear_tm <= 0;
 	}
 	/// <summary>
 	/// On the world map, walks to the point and starts its stage, up to the end of the stage card's freeze.

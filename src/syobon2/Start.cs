@@ -69,7 +69,7 @@ namespace syobon2
                 DX.ChangeWindowMode(windows_mode_flag);
 
             }
-            string change_text = change2();
+            string change_text = archive_key();
             DX.SetOutApplicationLogValidFlag(systemstart_out_log);
             DX.SetWindowText("Eryi's Action ver1.02");
             DX.SetBasicBlendFlag(windows_mode_flag);
@@ -130,7 +130,7 @@ namespace syobon2
         /// <summary>
         /// Builds the string passed as the archive key.
         /// </summary>
-        static string change2()
+        static string archive_key()
         {
             string change_text = "t";
 
