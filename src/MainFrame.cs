@@ -73,7 +73,7 @@ public class MainFrame
 		
 		s.pl.on=1;
 		
-		if(s.gametype==10){
+		if(s.gametype==s.LOGO){
 			m.wait(time,m.get_time(),1000);
 		}
 	}

@@ -561,12 +561,12 @@ public class Menu : SuperMove
                     //新規ゲーム
                     if ( cursor_select == 0 )
                     {
-                        s.gametype=1;
+                        s.gametype=s.ACTION;
                         // In STARTMENU2 this menu closes itself. That also lifts the freeze on the
                         // battle menu.
                         if ( type == s.meg.STARTMENU2 )
                         {
-                            s.gametype=4;
+                            s.gametype=s.BATTLE;
                             on=0;
                         }
                     }
@@ -580,7 +580,7 @@ public class Menu : SuperMove
                         }
                         if ( type == s.meg.STARTMENU2 )
                         {
-                            s.gametype=4;
+                            s.gametype=s.BATTLE;
                             s.efg.efc(0,0,s.efg.FADE_OUT,48);
                             s.waitactSet(3,66);
                         }
@@ -615,10 +615,10 @@ public class Menu : SuperMove
                 if ( input.rinput(1,7) != 0
                     && input.input_wait <= 0 )
                 {
-                    s.gametype=1;
+                    s.gametype=s.ACTION;
                     if ( type == s.meg.STARTMENU2 )
                     {
-                        s.gametype=4;
+                        s.gametype=s.BATTLE;
                         on=0;
                         input.key_on_box[7][0]=0;
                     }

@@ -542,7 +542,7 @@ public class Player : Decision
                 // until another press resets it.
                 if (cc >= 9
                 && s.pl.on == 1
-                && s.gametype == 1
+                && s.gametype == s.ACTION
                 && input.rinput(1, 4) != 0
                 )
                 {
@@ -942,7 +942,7 @@ public class Player : Decision
                 }
                 if (cc >= 9
                 && s.pl.on == 1
-                && s.gametype == 1
+                && s.gametype == s.ACTION
                 && input.rinput(1, 4) != 0
                 )
                 {
@@ -1177,7 +1177,7 @@ public class Player : Decision
             if (s.pl.on != 0
             && input.rinput(1, 7) != 0
             && input.input_wait <= 0
-            && s.gametype == 1
+            && s.gametype == s.ACTION
             )
             {
                 input.wait(2);
