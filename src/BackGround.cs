@@ -45,11 +45,7 @@ public class BackGround : SuperMove
 			int r = (int)( x + ( -s.cam.x - s.cam.x2 + s.dw/2 )* bs / 100);
 			int r2 = (int)( y + ( -s.cam.y  - s.cam.y2 + s.dh/2 )* bs / 100);
 			
-			int kind2 = imnum2;
-			int kind = imnum1;
-			
-			
-			g.drawImage2(im.shortimg[0][kind2][kind], r, r2);
+			g.drawImage2(im.shortimg[0][imnum2][imnum1], r, r2);
 		}
 
 	}

@@ -1441,11 +1441,10 @@ int mgap2=6;
 			){//敵の破壊演出
 				sdy+=2;//ドットの位置補正
 				
-				int inv=inversion;
 				int a2=0;
 				int a=0;
 				
-				if(inv==1){
+				if(inversion==1){
 					g.turn();
 				}
 				

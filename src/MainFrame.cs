@@ -452,8 +452,7 @@ public class MainFrame
 				g.setfont(4);
 				for(int k = 0; k < 7; k++)
 				{
-					string z = s.hintstrbox[k];
-					g.str3(z,x,y+(jump*k));
+					g.str3(s.hintstrbox[k],x,y+(jump*k));
 				}
 				g.setfont(0);
 			}
